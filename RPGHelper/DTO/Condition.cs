@@ -1,0 +1,7 @@
+namespace RPGHelper.Game.DTO
+{
+    public class Condition
+    {
+        public string Name { get; set; }
+    }
+}
