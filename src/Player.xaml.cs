@@ -86,7 +86,7 @@ namespace SimpleRPGClient
         private void RemoveCondition(object sender, RoutedEventArgs e)
         {
             var b = sender as Button;
-            var condition = b.DataContext as Condition;
+            var condition = b.DataContext as RPGHelper.Game.DTO.Condition;
             this.Actor.RemoveCondition(condition.Name);
         }
 
