@@ -16,13 +16,9 @@ namespace SimpleRPGClient
         {
             InitializeComponent();
         }
-        /// <summary>
-        /// The getter casts to List while the property is registered as ObservableCollection, so
-        /// reading a stored value fails unless its runtime type matches both.
-        /// </summary>
-        public List<ArmourPieace> ArmourItems
+        public ObservableCollection<ArmourPieace> ArmourItems
         {
-            get { return (List<ArmourPieace>)GetValue(ArmourItemsProperty); }
+            get { return (ObservableCollection<ArmourPieace>)GetValue(ArmourItemsProperty); }
             set { SetValue(ArmourItemsProperty, value); }
         }
 
