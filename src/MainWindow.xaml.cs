@@ -21,8 +21,10 @@ namespace SimpleRPGClient
 
         public MainWindow()
         {
-            InitializeComponent();
+            // The game is made before InitializeComponent, as the XAML binds to Game through the self
+            // DataContext and this property raises no change notice.
             pc = new GameClient();
+            InitializeComponent();
             selectedActors = new List<string>();
         }
 
@@ -75,10 +77,9 @@ namespace SimpleRPGClient
             var l = sender as ListView;
             var action = l.SelectedItem as ActionListItem;
             var win = new ActionWindow(action, pc);
-            // The tab of the first actor id is selected; First throws if no tab with that header
-            // is open or the action has no actors.
+            // The tab of the first actor id is selected when it is open; else no tab is selected.
             var currentPlayer = action.ActorIds.First();
-            this.Players.SelectedItem = this.Players.Items.Cast<TabItem>().First(tb => (tb.Header as string) == currentPlayer);
+            this.Players.SelectedItem = this.Players.Items.Cast<TabItem>().FirstOrDefault(tb => (tb.Header as string) == currentPlayer);
             // Modal, so the main window stays blocked until the action window closes.
             win.ShowDialog();
         }
