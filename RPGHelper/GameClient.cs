@@ -73,8 +73,7 @@ namespace RPGHelperClient
         /// </summary>
         public void SubmitAction(Guid guid, string name, object value)
         {
-            var input = this.GetActionInputs(guid).FirstOrDefault(i => i.Name == name);
-            if (input == null)
+            if (!this.GetActionInputs(guid).Any(i => i.Name == name))
             {
                 return;
             }
