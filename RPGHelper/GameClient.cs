@@ -73,7 +73,7 @@ namespace RPGHelperClient
         /// </summary>
         public void SubmitAction(Guid guid, string name, object value)
         {
-            if (!this.GetActionInputs(guid).Any(i => i.Name == name))
+            if (!this.actionStates.TryGetValue(guid, out var state) || !state.Inputs.Any(i => i.Name == name))
             {
                 return;
             }
@@ -88,7 +88,6 @@ namespace RPGHelperClient
                 return;
             }
 
-            var state = this.actionStates[guid];
             state.Values[name] = value;
             state.Inputs.RemoveAll(i => i.Name == name);
             if (name == OpponentInput)
