@@ -1,5 +1,4 @@
 using RPGHelper.Game.DTO;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
