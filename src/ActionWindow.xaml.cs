@@ -29,6 +29,7 @@ namespace SimpleRPGClient
             opponentInputControls = new List<IRPGInput>();
 
             game.PropertyChanged += Game_PropertyChanged;
+            this.Closed += (s, e) => game.PropertyChanged -= Game_PropertyChanged;
 
             this.game = game;
             this.action = action;
