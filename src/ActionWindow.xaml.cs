@@ -79,16 +79,16 @@ namespace SimpleRPGClient
 
         private void Button_ClickSubmitInputs(object sender, RoutedEventArgs e)
         {
-            // TakeAction runs once per valid input, right after that input is submitted, not once
-            // per click; invalid inputs are skipped silently.
+            // Each valid input is submitted, then TakeAction runs once per click; invalid inputs are
+            // skipped silently.
             foreach (var control in actorInputControls)
             {
                 if (control.ValidInput)
                 {
                     game.SubmitAction(action.Guid, control.InputName, control.Input);
-                    game.TakeAction(action.Guid);
                 }
             }
+            game.TakeAction(action.Guid);
         }
 
         private void Button_ClickSubmitOpponenet(object sender, RoutedEventArgs e)
@@ -98,9 +98,9 @@ namespace SimpleRPGClient
                 if (control.ValidInput)
                 {
                     game.SubmitAction(action.Guid, control.InputName, control.Input);
-                    game.TakeAction(action.Guid);
                 }
             }
+            game.TakeAction(action.Guid);
         }
     }
 }
