@@ -107,9 +107,10 @@ namespace RPGHelper.Tests
                 foreach (var value in values.Where(v => v.Name == input.Name))
                 {
                     this.game.SubmitAction(guid, input.Name, value.Value);
-                    this.game.TakeAction(guid);
                 }
             }
+
+            this.game.TakeAction(guid);
         }
     }
 }
