@@ -76,6 +76,12 @@ namespace SimpleRPGClient
         {
             var l = sender as ListView;
             var action = l.SelectedItem as ActionListItem;
+            // A double-click with no action selected opens no window.
+            if (action == null)
+            {
+                return;
+            }
+
             var win = new ActionWindow(action, pc);
             // The tab of the first actor id is selected when it is open; else no tab is selected.
             var currentPlayer = action.ActorIds.First();
