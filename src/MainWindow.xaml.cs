@@ -118,6 +118,8 @@ namespace SimpleRPGClient
                 if (result == System.Windows.Forms.DialogResult.OK && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
                 {
                     this.Game.LoadGame(fbd.SelectedPath);
+                    // Open tabs are rebuilt, so they show the loaded cards and not the replaced ones.
+                    UpdatePlayers();
                 }
             }
         }
