@@ -13,7 +13,7 @@ namespace SimpleRPGClient
     /// </summary>
     public partial class MainWindow : Window
     {
-        private GameClient pc;
+        private GameClient game;
         /// <summary>
         /// Names of the player tabs that are open, in tab order; a name added twice gives two tabs.
         /// </summary>
@@ -23,7 +23,7 @@ namespace SimpleRPGClient
         {
             // The game is made before InitializeComponent, as the XAML binds to Game through the self
             // DataContext and this property raises no change notice.
-            pc = new GameClient();
+            game = new GameClient();
             InitializeComponent();
             selectedActors = new List<string>();
         }
@@ -32,18 +32,18 @@ namespace SimpleRPGClient
         {
             get
             {
-                return pc;
+                return game;
             }
 
             set
             {
-                pc = value;
+                game = value;
             }
         }
 
         private void AddPlayer(object sender, RoutedEventArgs e)
         {
-            pc.AddActor(newPlayername.Text);
+            game.AddActor(newPlayername.Text);
             // A newly created player opens a tab straight away.
             this.selectedActors.Add(newPlayername.Text);
             UpdatePlayers();
@@ -67,7 +67,7 @@ namespace SimpleRPGClient
                 {
                     Header = name
                 };
-                tab.Content = new Player(this.pc, name);
+                tab.Content = new Player(this.game, name);
                 Players.Items.Add(tab);
             }
         }
@@ -82,7 +82,7 @@ namespace SimpleRPGClient
                 return;
             }
 
-            var win = new ActionWindow(action, pc);
+            var win = new ActionWindow(action, game);
             // The tab of the first actor id is selected when it is open; else no tab is selected.
             var currentPlayer = action.ActorIds.First();
             this.Players.SelectedItem = this.Players.Items.Cast<TabItem>().FirstOrDefault(tb => (tb.Header as string) == currentPlayer);
