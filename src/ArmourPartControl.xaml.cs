@@ -34,12 +34,11 @@ namespace SimpleRPGClient
         {
             var list = e.NewValue as ObservableCollection<ArmourPieace>;
 
-            var contorl = d as ArmourPartControl;
+            var control = d as ArmourPartControl;
 
             // Only items whose BodyPart string equals this control's Bodypart are kept; a null
             // collection throws here.
-            var bp = list.Where(i => i.BodyPart == contorl.Bodypart).ToList();
-            contorl.BodypartArmourItems = bp;
+            control.BodypartArmourItems = list.Where(i => i.BodyPart == control.Bodypart).ToList();
         }
 
         /// <summary>
