@@ -95,8 +95,7 @@ namespace SimpleRPGClient
             using (var fbd = new System.Windows.Forms.FolderBrowserDialog())
             {
                 // The dialog starts in the process working directory.
-                string path = System.IO.Directory.GetCurrentDirectory();
-                fbd.SelectedPath = path;
+                fbd.SelectedPath = Directory.GetCurrentDirectory();
                 System.Windows.Forms.DialogResult result = fbd.ShowDialog();
 
                 // Only a confirmed, non-blank folder is passed on; cancel does nothing.
@@ -111,8 +110,7 @@ namespace SimpleRPGClient
         {
             using (var fbd = new System.Windows.Forms.FolderBrowserDialog())
             {
-                string path = System.IO.Directory.GetCurrentDirectory();
-                fbd.SelectedPath = path;
+                fbd.SelectedPath = Directory.GetCurrentDirectory();
                 System.Windows.Forms.DialogResult result = fbd.ShowDialog();
 
                 if (result == System.Windows.Forms.DialogResult.OK && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
