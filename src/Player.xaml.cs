@@ -68,7 +68,7 @@ namespace SimpleRPGClient
         private void AddSkill(object sender, RoutedEventArgs e)
         {
             var b = sender as Button;
-            this.Actor.AddSkill((b.DataContext as string));
+            this.Actor.AddSkill(b.DataContext as string);
         }
 
         private void AddAction(object sender, RoutedEventArgs e)
@@ -76,7 +76,7 @@ namespace SimpleRPGClient
             var b = sender as Button;
             // ActionDescription is bound from the skills text box, which writes it back on focus
             // loss, before this button's click reads it.
-            this.Actor.AddAction((b.DataContext as string), this.ActionDescription);
+            this.Actor.AddAction(b.DataContext as string, this.ActionDescription);
         }
         private void AddCondition(object sender, RoutedEventArgs e)
         {
@@ -95,9 +95,9 @@ namespace SimpleRPGClient
             var b = sender as Button;
             // The named text box is found by walking the row's StackPanel, as x:Name inside a
             // DataTemplate is not reachable from the code-behind.
-            var specialText = (b.Parent as System.Windows.Controls.StackPanel)
+            var specialText = (b.Parent as StackPanel)
                 .Children
-                .OfType<System.Windows.Controls.TextBox>()
+                .OfType<TextBox>()
                 .First(tb => tb.Name == "SpecialSetter")
                 .Text;
             this.Actor.SetAdvanceStatSpecial(b.DataContext, specialText);
