@@ -1,6 +1,5 @@
 using RPGHelper.Game.DTO;
 using System.Collections.ObjectModel;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using RPGControls;
 using RPGHelper.Game.DTO;
 using RPGHelperClient;
 using System;
